@@ -1,0 +1,119 @@
+using System;
+using System.Collections;
+using System.Xml;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class AdMediationLoader : MonoBehaviour
+{
+	[NonSerialized]
+	public static bool USING_LOCAL_XML;
+
+	public TextAsset xmlData;
+
+	public virtual void Start()
+	{
+		StartCoroutine_Auto(loadPuzzleDataXML());
+	}
+
+	/// <summary>
+	/// Uses the bundled xmlData when USING_LOCAL_XML is set; otherwise downloads the remote list
+	/// and falls back to the bundled one when the request fails.
+	/// </summary>
+	public virtual IEnumerator loadPuzzleDataXML()
+	{
+		if (USING_LOCAL_XML)
+		{
+			loadLocalXml();
+		}
+		else
+		{
+			string url = string.Empty;
+			url = ((!Configuration.AMAZON_BUILD) ? Configuration.MEDIATION_URL_GOOGLE : Configuration.MEDIATION_URL_AMAZON);
+			WWW www = new WWW(url);
+			yield return www;
+			if (www.error == null)
+			{
+				XmlDocument xmlDoc = new global::System.Xml.XmlDocument();
+				// Clearing the resolver stops the downloaded document from pulling in external
+				// entities or DTDs.
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				parseData(xmlDoc);
+			}
+			else
+			{
+				global::UnityEngine.Debug.Log((object)global::Boo.Lang.Runtime.RuntimeServices.op_Addition("ERROR: ", www.error));
+				loadLocalXml();
+			}
+		}
+	}
+
+	private void loadLocalXml()
+	{
+		AdMediationLoader adMediationLoader = this;
+		XmlDocument xmlDocument = new global::System.Xml.XmlDocument();
+		xmlDocument.LoadXml(adMediationLoader.xmlData.text);
+		adMediationLoader.parseData(xmlDocument);
+	}
+
+	/// <summary>
+	/// Each plist/dict/array/array entry holds a network name and an integer share. The last
+	/// plist/dict/integer sets the ad showing rate, and int.Parse throws if it is missing or not a
+	/// number.
+	/// </summary>
+	private void parseData(XmlDocument xmlDoc)
+	{
+		XmlNodeList xmlNodeList = xmlDoc.SelectNodes("plist/dict/array/array");
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(xmlNodeList);
+		while (enumerator.MoveNext())
+		{
+			XmlNode xmlNode = (XmlNode)enumerator.Current;
+			string networkName = xmlNode.SelectSingleNode("string").InnerText;
+			UnityRuntimeServices.Update(enumerator, xmlNode);
+			int percent = UnityBuiltins.parseInt(xmlNode.SelectSingleNode("integer").InnerText);
+			UnityRuntimeServices.Update(enumerator, xmlNode);
+			if (networkName == "RevMob")
+			{
+				Configuration.adMediationRevMob(percent);
+				// Without a "type" child, the RevMob entry falls through to the Flurry call below.
+				if (!global::Boo.Lang.Runtime.RuntimeServices.EqualityOperator(xmlNode.SelectSingleNode("type"), null))
+				{
+					continue;
+				}
+			}
+			else
+			{
+				if (networkName == "Chartboost")
+				{
+					Configuration.adMediationChartboost(percent);
+					continue;
+				}
+				if (!(networkName == "Mobclix"))
+				{
+					if (!(networkName == "Flurry"))
+					{
+						continue;
+					}
+				}
+				else
+				{
+					Configuration.adMediationMobclix(percent);
+					if (!global::Boo.Lang.Runtime.RuntimeServices.EqualityOperator(xmlNode.SelectSingleNode("type"), null))
+					{
+						continue;
+					}
+				}
+				// Flurry always gets 100, whatever its entry's integer says.
+				Configuration.adMediationFlurry(100);
+			}
+		}
+		AdsManager.instance.setAdsShowingRate(int.Parse(xmlDoc.SelectSingleNode("plist/dict/integer").InnerText));
+	}
+
+	public virtual void Main()
+	{
+	}
+}
