@@ -1,6 +1,7 @@
 using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Scene-wide singleton; a second copy keeps the first as instance and only logs.
@@ -31,19 +32,27 @@ public class AchievementsAndScoresOperations : MonoBehaviour
 
 	public virtual bool hasAchievement(string id)
 	{
-		return false;
+		bool completed = false;
+		global::UnityEngine.Social.LoadAchievements(delegate(IAchievement[] achievements)
+		{
+			completed = global::System.Array.Exists(achievements, (IAchievement a) => a.id == id && a.completed);
+		});
+		return completed;
 	}
 
 	public virtual void reportScore(int points, string leaderBoardId)
 	{
+		global::UnityEngine.Social.ReportScore(points, leaderBoardId, null);
 	}
 
 	public virtual void reportAchievement(string id, float percent)
 	{
+		global::UnityEngine.Social.ReportProgress(id, percent, null);
 	}
 
 	public virtual void openAchievements()
 	{
+		global::UnityEngine.Social.ShowAchievementsUI();
 	}
 
 	/// <summary>

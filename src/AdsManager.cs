@@ -3,6 +3,12 @@ using System.Collections;
 using Boo.Lang.Runtime;
 using UnityEngine;
 
+public enum AdPlacement
+{
+	MainMenu,
+	PuzzleMenu
+}
+
 [Serializable]
 public class AdsManager : MonoBehaviour
 {

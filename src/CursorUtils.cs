@@ -1,6 +1,13 @@
 using System;
 using UnityEngine;
 
+public enum HitState
+{
+    Down,
+    DownNoChange,
+    Up,
+    UpNoChange
+}
 
 [Serializable]
 public class CursorUtils : MonoBehaviour

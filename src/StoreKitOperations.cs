@@ -136,7 +136,9 @@ public class StoreKitOperations : MonoBehaviour
 
             if (Configuration.AMAZON_BUILD)
             {
+                AmazonIAP.initiatePurchaseUpdatesRequest();
             }
+            else onGoogleBillingSupportedEvent();
         }
 
     }
@@ -333,7 +335,7 @@ public class StoreKitOperations : MonoBehaviour
             return;
         else{
             var eventParams = new Dictionary<String, String>();
-            int recalculation = int.Parse(Configuration.timePurchase());
+            int recalculation = (int)Configuration.timePurchase();
             string idInterval = null;
 
             if(recalculation < 3600)
