@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Text;
-using System.Web;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -10,42 +7,6 @@ using Xunit;
 /// <summary>One test for each job in shared/JOBS.md.</summary>
 public class JobTests : SceneTest
 {
-	protected const string ServedList = "<plist><dict><array><array><string>RevMob</string><integer>20</integer></array>"
-		+ "<array><string>Chartboost</string><integer>60</integer></array></array><integer>5</integer></dict></plist>";
-
-	protected static AdMediationLoader Mediation()
-	{
-		AdMediationLoader loader = Add<AdMediationLoader>();
-		loader.gameObject.AddComponent<AdsManager>();
-		loader.xmlData = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "AdMediation.plist")));
-		return loader;
-	}
-
-	/// <summary>The store's scripts, answered by the store until it is ready to sell.</summary>
-	protected static StoreKitOperations Store()
-	{
-		StoreKitOperations store = Add<StoreKitOperations>();
-		store.gameObject.AddComponent<TransactionOperations>();
-		store.gameObject.AddComponent<PopupManager>();
-		store.gameObject.AddComponent<CursorUtils>();
-		Step(3);
-		return store;
-	}
-
-	/// <summary>A menu strip from x -3 to 19 in front of a camera 10 away.</summary>
-	protected static Transform Menu()
-	{
-		new GameObject("Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
-		Add<CursorUtils>().gameObject.AddComponent<PopupManager>();
-		ScrollingScript menu = Add<ScrollingScript>();
-		menu.minBound = menu.maxBound = 0f;
-		GameObject items = new GameObject("Items");
-		items.transform.parent = menu.transform;
-		items.AddComponent<Renderer>().bounds = new Bounds(new Vector3(8f, 0f, 0f), new Vector3(22f, 2f, 0f));
-		Step();
-		return menu.transform;
-	}
-
 	[Fact]
 	public void AdMediationDownloadsTheListAndSetsSharesAndRate()
 	{
@@ -91,13 +52,14 @@ public class JobTests : SceneTest
 		List<string> posts = new List<string>();
 		Configuration.PURCHASE_DATA_COLLECTION_URL_GOOGLE = Serve(200, "ok", posts);
 		StoreKitOperations store = Store();
+		Step(3);
 		Receiver receiver = Add<Receiver>();
 		GoogleIAB.setPaying(true);
 		store.buyProduct(ProductsIDs.REMOVE_ADS, 1, "called", receiver.gameObject);
 		StepUntil(() => posts.Count == 1);
 		Assert.True(Configuration.adsRemoved());
 		Assert.Equal(1, receiver.calls);
-		string receipt = Encoding.UTF8.GetString(Convert.FromBase64String(HttpUtility.ParseQueryString(posts[0])["receipt"]));
+		string receipt = Receipt(posts[0]);
 		Assert.StartsWith("signedData={\"orderId\":", receipt);
 		Assert.Contains("\"productId\":\"remove_ads\"", receipt);
 		Assert.Contains("Flurry: event First Purchase", Output);
@@ -107,15 +69,11 @@ public class JobTests : SceneTest
 	public void RestoringGrantsTheOwnedProductsAgain()
 	{
 		StoreKitOperations store = Store();
+		Step(3);
 		GoogleIAB.setPaying(true);
 		store.buyProduct(ProductsIDs.REMOVE_ADS, 1, null, null);
 		Step();
-		Configuration.adsRemoved(false);
-		Receiver receiver = Add<Receiver>();
-		store.restoreTransactions("called", receiver.gameObject);
-		Step();
-		Assert.True(Configuration.adsRemoved());
-		Assert.Equal(1, receiver.calls);
+		AssertRestoreGrantsAgain(store);
 	}
 
 	[Fact]

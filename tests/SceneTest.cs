@@ -86,6 +86,56 @@ public abstract class SceneTest : IDisposable
 		Step();
 	}
 
+	protected const string ServedList = "<plist><dict><array><array><string>RevMob</string><integer>20</integer></array>"
+		+ "<array><string>Chartboost</string><integer>60</integer></array></array><integer>5</integer></dict></plist>";
+
+	protected static AdMediationLoader Mediation()
+	{
+		AdMediationLoader loader = Add<AdMediationLoader>();
+		loader.gameObject.AddComponent<AdsManager>();
+		loader.xmlData = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "AdMediation.plist")));
+		return loader;
+	}
+
+	/// <summary>The store's scripts; three frames later the store is ready to sell.</summary>
+	protected static StoreKitOperations Store()
+	{
+		StoreKitOperations store = Add<StoreKitOperations>();
+		store.gameObject.AddComponent<TransactionOperations>();
+		store.gameObject.AddComponent<PopupManager>();
+		store.gameObject.AddComponent<CursorUtils>();
+		return store;
+	}
+
+	/// <summary>A menu strip from x -3 to 19 in front of a camera 10 away.</summary>
+	protected static Transform Menu()
+	{
+		new GameObject("Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
+		Add<CursorUtils>().gameObject.AddComponent<PopupManager>();
+		ScrollingScript menu = Add<ScrollingScript>();
+		menu.minBound = menu.maxBound = 0f;
+		GameObject items = new GameObject("Items");
+		items.transform.parent = menu.transform;
+		items.AddComponent<Renderer>().bounds = new Bounds(new Vector3(8f, 0f, 0f), new Vector3(22f, 2f, 0f));
+		Step();
+		return menu.transform;
+	}
+
+	/// <summary>The receipt a purchase posted to the purchase log, decoded from Base64.</summary>
+	protected static string Receipt(string post) =>
+		Encoding.UTF8.GetString(Convert.FromBase64String(System.Web.HttpUtility.ParseQueryString(post)["receipt"]));
+
+	/// <summary>With ads given back, restoring grants the bought removal again and calls the caller back.</summary>
+	protected static void AssertRestoreGrantsAgain(StoreKitOperations store)
+	{
+		Configuration.adsRemoved(false);
+		Receiver receiver = Add<Receiver>();
+		store.restoreTransactions("called", receiver.gameObject);
+		Step();
+		Assert.True(Configuration.adsRemoved());
+		Assert.Equal(1, receiver.calls);
+	}
+
 	/// <summary>Serves body with the status at a new URL; each request's body goes into received.</summary>
 	protected string Serve(int status, string body, List<string> received = null)
 	{
