@@ -47,9 +47,9 @@ GameObject items = new GameObject("Menu items");
 items.transform.parent = menu.transform;
 items.AddComponent<Renderer>().bounds = new Bounds(new Vector3(8f, 0f, 0f), new Vector3(22f, 2f, 0f));
 
-// Three seconds of frames, in real time so that the ad list's download can answer.
+// Three seconds of frames, in real time, and on until the ad list's download has answered.
 Input.acceleration = new Vector3(0.3f, -0.5f, -0.8f);
-for (int frame = 0; frame < 192; frame++)
+for (int frame = 0; frame < 192 || AdsManager.instance.getAdsShowingRate() == 0 && frame < 6000; frame++)
 {
 	if (frame == 1) clock.startClock();
 	TouchPhase phase = frame == 10 ? TouchPhase.Began : frame < 40 ? TouchPhase.Moved : TouchPhase.Ended;
