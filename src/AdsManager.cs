@@ -54,8 +54,7 @@ public class AdsManager : MonoBehaviour
 
 	/// <summary>
 	/// Counts every request and shows an ad only on every Nth one, N being the showing rate; with
-	/// rate 5, requests 5, 10 and 15 show. A rate of 0 makes the modulo throw
-	/// DivideByZeroException.
+	/// rate 5, requests 5, 10 and 15 show. A rate of 0, as before the ad list loads, shows none.
 	/// </summary>
 	public virtual void showAd(AdPlacement type)
 	{
@@ -63,7 +62,7 @@ public class AdsManager : MonoBehaviour
 		if (!Configuration.adsRemoved())
 		{
 			Configuration.adOccurrence(Configuration.adOccurrence() + 1);
-			if (Configuration.adOccurrence() % adsManager.getAdsShowingRate() == 0)
+			if (adsManager.getAdsShowingRate() > 0 && Configuration.adOccurrence() % adsManager.getAdsShowingRate() == 0)
 			{
 				adsManager.chooseAdNetworkAndShowAd(type);
 			}

@@ -6,8 +6,7 @@ using UnityEngine;
 using UnityScript.Lang;
 
 /// <summary>
-/// Persists across scene loads. A duplicate logs and returns early without hiding its texture, but
-/// is still kept alive.
+/// Persists across scene loads. A duplicate, as from loading the scene again, logs and is destroyed.
 /// </summary>
 [Serializable]
 public class BlackFader : MonoBehaviour
@@ -23,6 +22,7 @@ public class BlackFader : MonoBehaviour
 		if ((bool)instance)
 		{
 			global::UnityEngine.MonoBehaviour.print("Only one instance of the BlackFader script in a scene is allowed");
+			global::UnityEngine.Object.Destroy(base.gameObject);
 			return;
 		}
 		instance = this;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Moves the camera towards a tilt-driven point around initialPos and keeps it aimed at
-/// initialLook. min and max scale negative and positive tilt separately per axis.
+/// initialLook. min and max bound negative and positive tilt separately per axis.
 /// </summary>
 [Serializable]
 public class CameraTilt : MonoBehaviour
@@ -44,7 +44,7 @@ public class CameraTilt : MonoBehaviour
 				}
 				else
 				{
-					dir.x *= min.x;
+					dir.x *= -min.x;
 				}
 				if (dir.z >= 0f)
 				{
@@ -52,7 +52,7 @@ public class CameraTilt : MonoBehaviour
 				}
 				else
 				{
-					dir.z *= min.y;
+					dir.z *= -min.y;
 				}
 				dir.x += initialPos.x;
 				dir.y = ((Component)this).transform.position.y;
@@ -66,7 +66,7 @@ public class CameraTilt : MonoBehaviour
 				}
 				else
 				{
-					dir.x *= min.x;
+					dir.x *= -min.x;
 				}
 				if (dir.y >= 0f)
 				{
@@ -74,7 +74,7 @@ public class CameraTilt : MonoBehaviour
 				}
 				else
 				{
-					dir.y *= min.y;
+					dir.y *= -min.y;
 				}
 				dir.x += initialPos.x;
 				dir.y += initialPos.y;

@@ -15,7 +15,7 @@ public class ScrollingScript : MonoBehaviour
     private bool moved = false;
 
     private int scrollVelocity;
-    private int timeTouchPhaseEnded;
+    private float timeTouchPhaseEnded;
 
     private Bounds bounds;
 
@@ -29,6 +29,9 @@ public class ScrollingScript : MonoBehaviour
         {
             bounds.Encapsulate(r.bounds);
         }
+        //in local space, as LateUpdate places them with TransformPoint
+        bounds.min = transform.InverseTransformPoint(bounds.min);
+        bounds.max = transform.InverseTransformPoint(bounds.max);
 
         //sets mesh data to screen corners
         minBound = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, CursorUtils.distanceFromCam(gameObject))).x + minBound;
@@ -60,7 +63,7 @@ public class ScrollingScript : MonoBehaviour
                 scrollVelocity = (int) (CursorUtils.deltaPosition().x/CursorUtils.deltaTime());
             else
                 scrollVelocity = 0;
-            timeTouchPhaseEnded = (int) Time.time;
+            timeTouchPhaseEnded = Time.time;
         }
 
         if (CursorUtils.hitState() == HitState.UpNoChange && !PopupManager.isPopupActive())

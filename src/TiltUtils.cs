@@ -52,15 +52,16 @@ public class TiltUtils : MonoBehaviour
         }
         else
         {
+            Vector3 lowPass = this.LowPassFilterAccelerometer();
             if (camLook == CameraLook.XZ)
             {
-                dir.x = -this.LowPassFilterAccelerometer().y;
-                dir.z = this.LowPassFilterAccelerometer().x;
+                dir.x = -lowPass.y;
+                dir.z = lowPass.x;
             }
             else if (camLook == CameraLook.XY)
             {
-                dir.x = -this.LowPassFilterAccelerometer().y;
-                dir.y = this.LowPassFilterAccelerometer().x;
+                dir.x = -lowPass.y;
+                dir.y = lowPass.x;
             }
         }
     }

@@ -121,7 +121,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Position is in the world; a parent only places the transform in the hierarchy. LookAt turns the
-	/// right, up and forward axes that TransformPoint and the camera use.
+	/// right, up and forward axes that TransformPoint, InverseTransformPoint and the camera use.
 	/// </summary>
 	public class Transform : Component
 	{
@@ -137,6 +137,9 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformPoint(Vector3 point) => position + right * point.x + up * point.y + forward * point.z;
+
+		public Vector3 InverseTransformPoint(Vector3 point) =>
+			new Vector3(Vector3.Dot(point - position, right), Vector3.Dot(point - position, up), Vector3.Dot(point - position, forward));
 	}
 
 	/// <summary>

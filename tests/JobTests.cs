@@ -130,6 +130,11 @@ public class JobTests : SceneTest
 		Assert.Equal(0, receiver.calls);
 		Step();
 		Assert.Equal(1, receiver.calls);
+
+		BlackFader again = Add<BlackFader>();
+		again.guiTex = again.gameObject.AddComponent<GUITexture>();
+		Step();
+		Assert.False(again.guiTex);
 	}
 
 	[Fact]
@@ -146,6 +151,10 @@ public class JobTests : SceneTest
 		Assert.Equal(0.3f, tilt.transform.position.y, 2);
 		Assert.Equal(-10f, tilt.transform.position.z);
 		Assert.True(background.renderer.material.mainTextureOffset.x > 0.5f && background.renderer.material.mainTextureOffset.y > 0.3f);
+		Input.acceleration = new Vector3(-0.3f, 0.5f, 0f);
+		Step(200);
+		Assert.Equal(-0.5f, tilt.transform.position.x, 2);
+		Assert.Equal(-0.3f, tilt.transform.position.y, 2);
 	}
 
 	[Fact]

@@ -38,9 +38,11 @@ public class RuleTests : SceneTest
 		Step();
 		ads.setAdsShowingRate(-4);
 		Assert.Equal(0, ads.getAdsShowingRate());
+		ads.showAd(AdPlacement.PuzzleMenu);
+		Assert.Empty(ChartboostAndroid.shown);
 		Configuration.adsRemoved(true);
 		ads.showAd(AdPlacement.PuzzleMenu);
-		Assert.Equal(0, Configuration.adOccurrence());
+		Assert.Equal(1, Configuration.adOccurrence());
 	}
 
 	[Fact]
@@ -174,6 +176,10 @@ public class RuleTests : SceneTest
 		PopupManager.instance.showMessage("Wait", null, null, false);
 		Drag(20f, 10);
 		Assert.Equal(-left - 19f, menu.position.x, 3);
+
+		Engine.Reset();
+		menu = Menu(5f);
+		Assert.Equal(menu.gameObject.GetComponent<ScrollingScript>().minBound, menu.position.x - 3f, 3);
 	}
 
 	[Fact]

@@ -107,16 +107,17 @@ public abstract class SceneTest : IDisposable
 		return store;
 	}
 
-	/// <summary>A menu strip from x -3 to 19 in front of a camera 10 away.</summary>
-	protected static Transform Menu()
+	/// <summary>A menu strip from x -3 to 19 about its origin at x, in front of a camera 10 away.</summary>
+	protected static Transform Menu(float x = 0f)
 	{
 		new GameObject("Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
 		Add<CursorUtils>().gameObject.AddComponent<PopupManager>();
 		ScrollingScript menu = Add<ScrollingScript>();
 		menu.minBound = menu.maxBound = 0f;
+		menu.transform.position = new Vector3(x, 0f, 0f);
 		GameObject items = new GameObject("Items");
 		items.transform.parent = menu.transform;
-		items.AddComponent<Renderer>().bounds = new Bounds(new Vector3(8f, 0f, 0f), new Vector3(22f, 2f, 0f));
+		items.AddComponent<Renderer>().bounds = new Bounds(new Vector3(8f + x, 0f, 0f), new Vector3(22f, 2f, 0f));
 		Step();
 		return menu.transform;
 	}
