@@ -107,7 +107,7 @@ public abstract class SceneTest : IDisposable
 		return store;
 	}
 
-	/// <summary>A menu strip from x -3 to 19 about its origin at x, in front of a camera 10 away.</summary>
+	/// <summary>A menu strip from x -3 to 19 about its origin at x, in front of a camera at (0, 0, -10).</summary>
 	protected static Transform Menu(float x = 0f)
 	{
 		new GameObject("Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
