@@ -138,8 +138,11 @@ namespace UnityEngine
 
 		public Vector3 TransformPoint(Vector3 point) => position + right * point.x + up * point.y + forward * point.z;
 
-		public Vector3 InverseTransformPoint(Vector3 point) =>
-			new Vector3(Vector3.Dot(point - position, right), Vector3.Dot(point - position, up), Vector3.Dot(point - position, forward));
+		public Vector3 InverseTransformPoint(Vector3 point)
+		{
+			Vector3 offset = point - position;
+			return new Vector3(Vector3.Dot(offset, right), Vector3.Dot(offset, up), Vector3.Dot(offset, forward));
+		}
 	}
 
 	/// <summary>
