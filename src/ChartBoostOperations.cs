@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang.Runtime;
-using CompilerGenerated;
 using Prime31;
 using UnityEngine;
 
@@ -33,7 +32,7 @@ public class ChartBoostOperations : MonoBehaviour
 			global::Prime31.ChartboostAndroid.init(Configuration.CHARBOOST_GOOGLE_ID, Configuration.CHARBOOST_GOOGLE_SIG, true);
 		}
 		global::Prime31.ChartboostAndroidManager.didCacheInterstitialEvent += new global::System.Action<string>(this.didCacheInterstitialEvent);
-		global::Prime31.ChartboostAndroidManager.didFailToCacheInterstitialEvent += CompilerGenerated.cb.Adapt(new CompilerGenerated.ca(this.didFailToLoadInterstitialEvent));
+		global::Prime31.ChartboostAndroidManager.didFailToCacheInterstitialEvent += new global::System.Action<string>(this.didFailToLoadInterstitialEvent);
 		global::Prime31.ChartboostAndroid.cacheInterstitial("onMainMenuBtnPressed");
 		global::Prime31.ChartboostAndroid.cacheInterstitial("onPuzzlesMenuBtnPressed");
 		global::Prime31.ChartboostAndroid.cacheInterstitial("onInit");
@@ -95,7 +94,7 @@ public class ChartBoostOperations : MonoBehaviour
 	public virtual void OnDestroy()
 	{
 		global::Prime31.ChartboostAndroidManager.didCacheInterstitialEvent -= new global::System.Action<string>(this.didCacheInterstitialEvent);
-		global::Prime31.ChartboostAndroidManager.didFailToCacheInterstitialEvent -= CompilerGenerated.cb.Adapt(new CompilerGenerated.ca(this.didFailToLoadInterstitialEvent));
+		global::Prime31.ChartboostAndroidManager.didFailToCacheInterstitialEvent -= new global::System.Action<string>(this.didFailToLoadInterstitialEvent);
 	}
 
 	public virtual void Main()
