@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Xml;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -45,7 +44,7 @@ public class AdMediationLoader : MonoBehaviour
 			}
 			else
 			{
-				global::UnityEngine.Debug.Log((object)global::Boo.Lang.Runtime.RuntimeServices.op_Addition("ERROR: ", www.error));
+				global::UnityEngine.Debug.Log("ERROR: " + www.error);
 				loadLocalXml();
 			}
 		}
@@ -67,19 +66,15 @@ public class AdMediationLoader : MonoBehaviour
 	private void parseData(XmlDocument xmlDoc)
 	{
 		XmlNodeList xmlNodeList = xmlDoc.SelectNodes("plist/dict/array/array");
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(xmlNodeList);
-		while (enumerator.MoveNext())
+		foreach (XmlNode xmlNode in xmlNodeList)
 		{
-			XmlNode xmlNode = (XmlNode)enumerator.Current;
 			string networkName = xmlNode.SelectSingleNode("string").InnerText;
-			UnityRuntimeServices.Update(enumerator, xmlNode);
 			int percent = UnityBuiltins.parseInt(xmlNode.SelectSingleNode("integer").InnerText);
-			UnityRuntimeServices.Update(enumerator, xmlNode);
 			if (networkName == "RevMob")
 			{
 				Configuration.adMediationRevMob(percent);
 				// Without a "type" child, the RevMob entry falls through to the Flurry call below.
-				if (!global::Boo.Lang.Runtime.RuntimeServices.EqualityOperator(xmlNode.SelectSingleNode("type"), null))
+				if (xmlNode.SelectSingleNode("type") != null)
 				{
 					continue;
 				}
@@ -101,7 +96,7 @@ public class AdMediationLoader : MonoBehaviour
 				else
 				{
 					Configuration.adMediationMobclix(percent);
-					if (!global::Boo.Lang.Runtime.RuntimeServices.EqualityOperator(xmlNode.SelectSingleNode("type"), null))
+					if (xmlNode.SelectSingleNode("type") != null)
 					{
 						continue;
 					}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 public enum AdPlacement
@@ -89,7 +88,7 @@ public class AdsManager : MonoBehaviour
 				{
 					// The RevMob branch only marks the ad as shown; no RevMob call is made here.
 					adShown = true;
-					UnityEngine.MonoBehaviour.print(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("RevMob\t\t==================== REVMOB ", adShown));
+					UnityEngine.MonoBehaviour.print("RevMob\t\t==================== REVMOB " + adShown);
 					triedNetworks["revMob"] = new global::Boo.Lang.Hash();
 				}
 				else
@@ -99,7 +98,7 @@ public class AdsManager : MonoBehaviour
 						break;
 					}
 					adShown = ChartBoostOperations.instance.showInterstitial("onMainMenuBtnPressed");
-					UnityEngine.MonoBehaviour.print(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("ChartBoost\t\t==================== CHART BOOST willShow: ", adShown));
+					UnityEngine.MonoBehaviour.print("ChartBoost\t\t==================== CHART BOOST willShow: " + adShown);
 					triedNetworks["chartBoost"] = new global::Boo.Lang.Hash();
 				}
 			}
@@ -113,14 +112,14 @@ public class AdsManager : MonoBehaviour
 				if (roll < Configuration.adMediationRevMob() && !triedNetworks.ContainsKey("revMob"))
 				{
 					adShown = true;
-					UnityEngine.MonoBehaviour.print(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("RevMob\t\t==================== REVMOB ", adShown));
+					UnityEngine.MonoBehaviour.print("RevMob\t\t==================== REVMOB " + adShown);
 					triedNetworks["revMob"] = new global::Boo.Lang.Hash();
 					continue;
 				}
 				if (roll >= Configuration.adMediationRevMob() && roll < Configuration.adMediationChartboost() && !triedNetworks.ContainsKey("chartBoost"))
 				{
 					adShown = ChartBoostOperations.instance.showInterstitial("onPuzzlesMenuBtnPressed");
-					UnityEngine.MonoBehaviour.print(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("ChartBoost\t\t==================== CHART BOOST willShow: ", adShown));
+					UnityEngine.MonoBehaviour.print("ChartBoost\t\t==================== CHART BOOST willShow: " + adShown);
 					triedNetworks["chartBoost"] = new global::Boo.Lang.Hash();
 					continue;
 				}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -137,8 +136,8 @@ public class BlackFader : MonoBehaviour
 	{
 		if (@params.ContainsKey("onCompleteFunction") && @params.ContainsKey("onCompleteTarget"))
 		{
-			GameObject target = (GameObject)RuntimeServices.Coerce(@params["onCompleteTarget"], typeof(GameObject));
-			target.SendMessage((string)RuntimeServices.Coerce(@params["onCompleteFunction"], typeof(string)), null, SendMessageOptions.DontRequireReceiver);
+			GameObject target = (GameObject)@params["onCompleteTarget"];
+			target.SendMessage((string)@params["onCompleteFunction"], null, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -182,8 +181,8 @@ public class BlackFader : MonoBehaviour
 	{
 		if (@params.ContainsKey("onCompleteFunction") && @params.ContainsKey("onCompleteTarget"))
 		{
-			GameObject target = (GameObject)RuntimeServices.Coerce(@params["onCompleteTarget"], typeof(GameObject));
-			target.SendMessage((string)RuntimeServices.Coerce(@params["onCompleteFunction"], typeof(string)), null, SendMessageOptions.DontRequireReceiver);
+			GameObject target = (GameObject)@params["onCompleteTarget"];
+			target.SendMessage((string)@params["onCompleteFunction"], null, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using Prime31;
 using UnityEngine;
 
@@ -72,10 +71,10 @@ public class ChartBoostOperations : MonoBehaviour
 
 	public virtual void didCacheInterstitialEvent(string location)
 	{
-		global::UnityEngine.MonoBehaviour.print(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("CHARTBOOST cached: ", location));
+		global::UnityEngine.MonoBehaviour.print("CHARTBOOST cached: " + location);
 		if (location == "onInit")
 		{
-			global::UnityEngine.MonoBehaviour.print(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::UnityEngine.Application.loadedLevelName, " "), this.initShown), " "), Configuration.appLaunchCounter() == 0));
+			global::UnityEngine.MonoBehaviour.print(global::UnityEngine.Application.loadedLevelName + " " + this.initShown + " " + (Configuration.appLaunchCounter() == 0));
 			// The launch ad shows at most once, only in the main menu, only when ads are not
 			// removed, and only after the first launch.
 			if (!Configuration.adsRemoved() && global::UnityEngine.Application.loadedLevelName == Scenes.MAIN_MENU && !initShown && Configuration.appLaunchCounter() > 1)
@@ -88,7 +87,7 @@ public class ChartBoostOperations : MonoBehaviour
 
 	public virtual void didFailToLoadInterstitialEvent(string location)
 	{
-		global::UnityEngine.MonoBehaviour.print(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("didFailToLoadInterstitialEvent: ", location));
+		global::UnityEngine.MonoBehaviour.print("didFailToLoadInterstitialEvent: " + location);
 	}
 
 	public virtual void OnDestroy()

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -100,7 +99,7 @@ public class Clock : MonoBehaviour
 		{
 			int minutes = UnityBuiltins.parseInt(time) / 60;
 			int seconds = time - minutes * 60;
-			result = global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition((minutes < 10) ? "0" : string.Empty, minutes), ":"), (seconds < 10) ? "0" : string.Empty), seconds);
+			result = ((minutes < 10) ? "0" : string.Empty) + minutes + ":" + ((seconds < 10) ? "0" : string.Empty) + seconds;
 		}
 		return result;
 	}
