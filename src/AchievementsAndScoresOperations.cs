@@ -61,11 +61,9 @@ public class AchievementsAndScoresOperations : MonoBehaviour
 	public virtual void openLeadeboard()
 	{
 		int total = 0;
-		string[] puzzleIds = PuzzleData.PUZZLES_IDS;
-		int i = 0;
-		for (int count = puzzleIds.Length; i < count; i++)
+		foreach (string puzzleId in PuzzleData.PUZZLES_IDS)
 		{
-			total += Configuration.pointsForPuzzle(puzzleIds[i]);
+			total += Configuration.pointsForPuzzle(puzzleId);
 		}
 		reportScore(total, "total");
 	}

@@ -29,8 +29,7 @@ public class AdMediationLoader : MonoBehaviour
 		}
 		else
 		{
-			string url = string.Empty;
-			url = ((!Configuration.AMAZON_BUILD) ? Configuration.MEDIATION_URL_GOOGLE : Configuration.MEDIATION_URL_AMAZON);
+			string url = (!Configuration.AMAZON_BUILD) ? Configuration.MEDIATION_URL_GOOGLE : Configuration.MEDIATION_URL_AMAZON;
 			WWW www = new WWW(url);
 			yield return www;
 			if (www.error == null)
@@ -52,10 +51,9 @@ public class AdMediationLoader : MonoBehaviour
 
 	private void loadLocalXml()
 	{
-		AdMediationLoader adMediationLoader = this;
 		XmlDocument xmlDocument = new global::System.Xml.XmlDocument();
-		xmlDocument.LoadXml(adMediationLoader.xmlData.text);
-		adMediationLoader.parseData(xmlDocument);
+		xmlDocument.LoadXml(xmlData.text);
+		parseData(xmlDocument);
 	}
 
 	/// <summary>

@@ -57,13 +57,12 @@ public class AdsManager : MonoBehaviour
 	/// </summary>
 	public virtual void showAd(AdPlacement type)
 	{
-		AdsManager adsManager = this;
 		if (!Configuration.adsRemoved())
 		{
 			Configuration.adOccurrence(Configuration.adOccurrence() + 1);
-			if (adsManager.getAdsShowingRate() > 0 && Configuration.adOccurrence() % adsManager.getAdsShowingRate() == 0)
+			if (getAdsShowingRate() > 0 && Configuration.adOccurrence() % getAdsShowingRate() == 0)
 			{
-				adsManager.chooseAdNetworkAndShowAd(type);
+				chooseAdNetworkAndShowAd(type);
 			}
 		}
 	}

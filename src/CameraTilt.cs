@@ -55,7 +55,7 @@ public class CameraTilt : MonoBehaviour
 					dir.z *= -min.y;
 				}
 				dir.x += initialPos.x;
-				dir.y = ((Component)this).transform.position.y;
+				dir.y = base.transform.position.y;
 				dir.z += initialPos.z;
 			}
 			else if (TiltUtils.cameraLook() == CameraLook.XY)
@@ -78,16 +78,16 @@ public class CameraTilt : MonoBehaviour
 				}
 				dir.x += initialPos.x;
 				dir.y += initialPos.y;
-				dir.z = ((Component)this).transform.position.z;
+				dir.z = base.transform.position.z;
 			}
-			((Component)this).transform.position = Vector3.Lerp(((Component)this).transform.position, dir, 0.1f);
+			base.transform.position = Vector3.Lerp(base.transform.position, dir, 0.1f);
 			if (TiltUtils.cameraLook() == CameraLook.XZ)
 			{
-				((Component)this).transform.LookAt(initialLook, Vector3.forward);
+				base.transform.LookAt(initialLook, Vector3.forward);
 			}
 			else if (TiltUtils.cameraLook() == CameraLook.XY)
 			{
-				((Component)this).transform.LookAt(initialLook, Vector3.up);
+				base.transform.LookAt(initialLook, Vector3.up);
 			}
 		}
 	}

@@ -33,7 +33,7 @@ public class Clock : MonoBehaviour
 			miliSecondsPassed += Time.deltaTime;
 			// Subtracting one second keeps the remainder; a frame longer than 2 s still adds only
 			// one second.
-			if (!(currentTime < (float)ONE_SECOND))
+			if (!(currentTime < ONE_SECOND))
 			{
 				secondsPassed++;
 				currentTime -= ONE_SECOND;
@@ -43,7 +43,7 @@ public class Clock : MonoBehaviour
 
 	public virtual void startClock()
 	{
-		if ((bool)((Component)this).gameObject)
+		if ((bool)base.gameObject)
 		{
 			isPaused = false;
 		}
@@ -97,7 +97,7 @@ public class Clock : MonoBehaviour
 		}
 		else
 		{
-			int minutes = UnityBuiltins.parseInt(time) / 60;
+			int minutes = time / 60;
 			int seconds = time - minutes * 60;
 			result = ((minutes < 10) ? "0" : string.Empty) + minutes + ":" + ((seconds < 10) ? "0" : string.Empty) + seconds;
 		}

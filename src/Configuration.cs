@@ -194,7 +194,7 @@ public class Configuration : MonoBehaviour
 		PlayerPrefs.SetInt( id , value );
 		return value;
 	}
-	public static void adOccurrence( int value ) { string id = "adOccurrence";PlayerPrefs.SetInt( id, value );	}
+	public static void adOccurrence( int value ) { PlayerPrefs.SetInt( "adOccurrence", value );	}
 	
     /// <summary>
     /// Defaults are 50 here and 100 for the three ad values below. Whichever default applies is
@@ -207,7 +207,7 @@ public class Configuration : MonoBehaviour
 		PlayerPrefs.SetInt( id , value );
 		return value;
 	}
-	public static void adMediationRevMob( int value ) { string id = "adMediationRevMob"; PlayerPrefs.SetInt( id, value );	}
+	public static void adMediationRevMob( int value ) { PlayerPrefs.SetInt( "adMediationRevMob", value );	}
 	
     public static int adMediationChartboost()
 	{
@@ -216,7 +216,7 @@ public class Configuration : MonoBehaviour
 		PlayerPrefs.SetInt( id , value );
 		return value;
 	}
-	public static void adMediationChartboost( int value ) { string id = "adMediationChartboost"; PlayerPrefs.SetInt( id, value );	}
+	public static void adMediationChartboost( int value ) { PlayerPrefs.SetInt( "adMediationChartboost", value );	}
 
     public static int adMediationMobclix()
 	{
@@ -225,7 +225,7 @@ public class Configuration : MonoBehaviour
 		PlayerPrefs.SetInt( id , value );
 		return value;
 	}
-	public static void adMediationMobclix( int value ) { string id = "adMediationMobclix"; PlayerPrefs.SetInt( id, value );	}
+	public static void adMediationMobclix( int value ) { PlayerPrefs.SetInt( "adMediationMobclix", value );	}
 
     public static int adMediationFlurry()
 	{
@@ -234,7 +234,7 @@ public class Configuration : MonoBehaviour
 		PlayerPrefs.SetInt( id , value );
 		return value;
 	}
-	public static void adMediationFlurry( int value ) { string id = "adMediationFlurry"; PlayerPrefs.SetInt( id, value );	}	
+	public static void adMediationFlurry( int value ) { PlayerPrefs.SetInt( "adMediationFlurry", value );	}	
 
     /// <summary>
     /// The key is used exactly as passed, with no prefix added here, so every caller must build it

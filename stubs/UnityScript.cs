@@ -15,7 +15,5 @@ namespace UnityScript.Lang
 	public static class UnityBuiltins
 	{
 		public static int parseInt(string value) => int.Parse(value);
-
-		public static int parseInt(int value) => value;
 	}
 }
