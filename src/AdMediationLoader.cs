@@ -14,14 +14,14 @@ public class AdMediationLoader : MonoBehaviour
 
 	public virtual void Start()
 	{
-		StartCoroutine_Auto(loadPuzzleDataXML());
+		StartCoroutine_Auto(loadAdMediationXML());
 	}
 
 	/// <summary>
 	/// Uses the bundled xmlData when USING_LOCAL_XML is set; otherwise downloads the remote list
 	/// and falls back to the bundled one when the request fails.
 	/// </summary>
-	public virtual IEnumerator loadPuzzleDataXML()
+	public virtual IEnumerator loadAdMediationXML()
 	{
 		if (USING_LOCAL_XML)
 		{

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityScript.Lang;
 
 /// <summary>
-/// Starts paused. Only whole seconds are counted in secondsPassed; miliSecondsPassed is the raw
-/// elapsed time in seconds, not milliseconds.
+/// Starts paused. Only whole seconds are counted in secondsPassed; getMiliSeconds returns
+/// timePassed, the raw elapsed time in seconds, not milliseconds.
 /// </summary>
 [Serializable]
 public class Clock : MonoBehaviour
@@ -13,7 +13,7 @@ public class Clock : MonoBehaviour
 
 	private int secondsPassed;
 
-	private float miliSecondsPassed;
+	private float timePassed;
 
 	private float currentTime;
 
@@ -30,7 +30,7 @@ public class Clock : MonoBehaviour
 		if (!isPaused)
 		{
 			currentTime += Time.deltaTime;
-			miliSecondsPassed += Time.deltaTime;
+			timePassed += Time.deltaTime;
 			// Subtracting one second keeps the remainder; a frame longer than 2 s still adds only
 			// one second.
 			if (!(currentTime < ONE_SECOND))
@@ -61,7 +61,7 @@ public class Clock : MonoBehaviour
 		isPaused = true;
 		currentTime = 0f;
 		secondsPassed = 0;
-		miliSecondsPassed = 0f;
+		timePassed = 0f;
 	}
 
 	public virtual void pauseClock()
@@ -81,7 +81,7 @@ public class Clock : MonoBehaviour
 
 	public virtual float getMiliSeconds()
 	{
-		return miliSecondsPassed;
+		return timePassed;
 	}
 
 	/// <summary>

@@ -73,13 +73,13 @@ public class StoreKitOperations : MonoBehaviour
     {
         print("buying " + pid + " can?: " + canMakePayments + " " + productListReceived);
 
-        bool cond = false;
+        bool canBuy = false;
         if (Configuration.AMAZON_BUILD)
-            cond = canMakePayments && productListReceived;
+            canBuy = canMakePayments && productListReceived;
         else
-            cond = canMakePayments;
+            canBuy = canMakePayments;
 
-        if (cond)
+        if (canBuy)
         {
             if (!String.IsNullOrEmpty(callback) && callbackTarget != null)
             {
@@ -116,13 +116,13 @@ public class StoreKitOperations : MonoBehaviour
     public virtual void restoreTransactions(string callback, GameObject callbackTarget)
     {
 
-        bool cond = false;
+        bool canBuy = false;
         if (Configuration.AMAZON_BUILD)
-            cond = canMakePayments && productListReceived;
+            canBuy = canMakePayments && productListReceived;
         else
-            cond = canMakePayments;
+            canBuy = canMakePayments;
 
-        if (cond)
+        if (canBuy)
         {
             if (!String.IsNullOrEmpty(callback) && callbackTarget != null)
             {
@@ -335,32 +335,32 @@ public class StoreKitOperations : MonoBehaviour
             return;
         else{
             var eventParams = new Dictionary<String, String>();
-            int recalculation = (int)Configuration.timePurchase();
+            int timeToPurchase = (int)Configuration.timePurchase();
             string idInterval = null;
 
-            if(recalculation < 3600)
+            if(timeToPurchase < 3600)
                 idInterval = "< 1h";
-            else if(recalculation >= 3600 && recalculation < 86400)
+            else if(timeToPurchase >= 3600 && timeToPurchase < 86400)
                 idInterval = "1h-1d";
-            else if(recalculation >= 86400 && recalculation < 172800)
+            else if(timeToPurchase >= 86400 && timeToPurchase < 172800)
                 idInterval = "1d-2d";
-            else if(recalculation >= 172800 && recalculation < 259200)
+            else if(timeToPurchase >= 172800 && timeToPurchase < 259200)
                 idInterval = "2d-3d";
-            else if(recalculation >= 259200 && recalculation < 432000)
+            else if(timeToPurchase >= 259200 && timeToPurchase < 432000)
                 idInterval = "3d-5d";
-            else if(recalculation >= 432000 && recalculation < 864000)
+            else if(timeToPurchase >= 432000 && timeToPurchase < 864000)
                 idInterval = "5d-10d";
-            else if(recalculation >= 864000 && recalculation < 1296000)
+            else if(timeToPurchase >= 864000 && timeToPurchase < 1296000)
                 idInterval = "10d-15d";
-            else if(recalculation >= 1296000 && recalculation < 1728000)
+            else if(timeToPurchase >= 1296000 && timeToPurchase < 1728000)
                 idInterval = "15d-20d";
-            else if(recalculation >= 1728000 && recalculation < 2592000)
+            else if(timeToPurchase >= 1728000 && timeToPurchase < 2592000)
                 idInterval = "20d-30d";
-            else if(recalculation >= 2592000 && recalculation < 3888000)
+            else if(timeToPurchase >= 2592000 && timeToPurchase < 3888000)
                 idInterval = "30d-45d";
-            else if(recalculation >= 3888000 && recalculation < 5184000)
+            else if(timeToPurchase >= 3888000 && timeToPurchase < 5184000)
                 idInterval = "45d-60d";
-            else if(recalculation >= 5184000)
+            else if(timeToPurchase >= 5184000)
                 idInterval = "60d+";
             else
                 idInterval = "error..";
