@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Starts paused. Only whole seconds are counted in secondsPassed; getMiliSeconds returns

@@ -1,6 +1,5 @@
 // Stand-in for the UnityScript runtime (Boo.Lang and UnityScript.Lang) that the scripts compiled from
 // UnityScript call.
-using System;
 using System.Collections;
 
 namespace Boo.Lang
